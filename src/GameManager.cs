@@ -23,7 +23,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            // Reset tick writes no text, so the label keeps showing 1 for one extra second.
+            Süre.text = "";
             countdownTime = 10f;
         }
     }
