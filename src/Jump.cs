@@ -69,7 +69,7 @@ public class Jump : MonoBehaviour
                     PauseGame();
             }
           // GetKey is true every frame while held, so Yavaslat reapplies half speed each frame.
-          if (Input.GetKey(KeyCode.KeypadEnter) && !kaybetmeAktiflik)
+          if (Input.GetKey(KeyCode.KeypadEnter) && !kaybetmeAktiflik && !isPaused)
         {
             // Tuş basılı tutuluyor
             keyHeld = true;
@@ -78,7 +78,7 @@ public class Jump : MonoBehaviour
         else
         {
             // Tuş basılmıyor veya bırakılmış
-            if (keyHeld)
+            if (keyHeld && !isPaused)
             {
                 keyHeld = false;
                 // On release, normal speed returns through ResumeGame, which does nothing after a

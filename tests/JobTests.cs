@@ -97,6 +97,8 @@ public class JobTests
         Run("wait 0.1", "key Escape");
         Assert.Equal(0, Time.timeScale);
         Assert.False(Find("Pause").activeSelf);
+        Run("hold KeypadEnter", "wait 0.1", "release KeypadEnter", "wait 0.1");
+        Assert.Equal(0, Time.timeScale);
         Run("key Escape");
         Assert.Equal(1, Time.timeScale);
         Assert.True(Find("Pause").activeSelf);
