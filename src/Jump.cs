@@ -52,7 +52,7 @@ public class Jump : MonoBehaviour
         
         // Runs at start and every ten seconds; InvokeRepeating uses scaled time, so it stops while
         // paused or after losing.
-        InvokeRepeating("ColorSelectionCoroutine", 0f, 10f);
+        InvokeRepeating("SelectColor", 0f, 10f);
     }
 
     void Awake() {
@@ -87,7 +87,7 @@ public class Jump : MonoBehaviour
             }
         }
     }
-       private void ColorSelectionCoroutine()
+       private void SelectColor()
     {
         
         
